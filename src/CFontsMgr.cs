@@ -1,3 +1,4 @@
+using System;
 using System.Text;
 
 namespace EDR
@@ -8,6 +9,20 @@ namespace EDR
 
 		public CFontsMgr()
 		{
+		}
+
+		// Builds the one font: 96 display lists, characters 32 to 127, from a bold fixed-width GDI
+		// font about 16 pixels high selected into the current DC for the time it takes.
+		public void Initialize()
+		{
+			uint uiBase = NativeMethods.glGenLists(96);
+			IntPtr hDC = NativeMethods.wglGetCurrentDC();
+			IntPtr hFont = NativeMethods.CreateFont(-16, 0, 0, 0, NativeMethods.FW_BOLD, 0, 0, 0, 0, 0, 0, 0, NativeMethods.FF_MODERN | NativeMethods.FIXED_PITCH, "Courier New");
+			IntPtr hOldFont = NativeMethods.SelectObject(hDC, hFont);
+			NativeMethods.wglUseFontBitmaps(hDC, 32, 96, uiBase);
+			NativeMethods.SelectObject(hDC, hOldFont);
+			NativeMethods.DeleteObject(hFont);
+			m_Fonts = new uint[] { uiBase };
 		}
 
 		public void Shutdown()

@@ -26,6 +26,24 @@ namespace EDR
 		{
 		}
 
+		// Draws the weapon slots and the cursor over the frame, then gives the scene its projection
+		// back.
+		public void Draw()
+		{
+			NativeMethods.glDisable(NativeMethods.GL_DEPTH_TEST);
+			NativeMethods.glMatrixMode(NativeMethods.GL_PROJECTION);
+			NativeMethods.glPushMatrix();
+			SetOrthoView();
+			NativeMethods.glColor3f(1f, 1f, 1f);
+			NativeMethods.glRasterPos2f(4f, 95f);
+			Globals.FontsMgr.Print(Globals.FontsMgr.GetFont(0), "Primary " + m_iPrimary + "  Secondary " + m_iSecondary);
+			Globals.Input.DrawCursor();
+			NativeMethods.glMatrixMode(NativeMethods.GL_PROJECTION);
+			NativeMethods.glPopMatrix();
+			NativeMethods.glMatrixMode(NativeMethods.GL_MODELVIEW);
+			NativeMethods.glEnable(NativeMethods.GL_DEPTH_TEST);
+		}
+
 		// Switches to a flat projection for the on-screen display.
 		public void SetOrthoView()
 		{

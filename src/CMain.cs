@@ -1,4 +1,7 @@
 using System;
+using System.Drawing;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
 
 namespace EDR
 {
@@ -15,6 +18,110 @@ namespace EDR
 		private float m_fLastTime;
 		private int m_iFrameCount;
 		private uint m_uiFrameStart;
+		private Form m_Form;
+		private IntPtr m_hRC;
+		private bool m_bClosing;
+
+		[STAThread]
+		public static void Main(string[] args)
+		{
+			CreateManagers();
+			CMain game = new CMain();
+			if (Array.IndexOf(args, "-fullscreen") >= 0)
+			{
+				game.SetFullscreen(1);
+			}
+			game.CreateGLWindow("EDR", 800, 600);
+			while (game.Frame())
+			{
+			}
+			game.KillGLWindow();
+		}
+
+		public static void CreateManagers()
+		{
+			Globals.CameraMgr = new CCameraMgr();
+			Globals.FontsMgr = new CFontsMgr();
+			Globals.TextureMgr = new CTextureMgr();
+			Globals.Input = new CInputSystem();
+			Globals.Hud = new CHud();
+			Globals.MapMgr = new CMapMgr();
+			Globals.CharacterMgr = new CCharacterMgr();
+			Globals.WeaponMgr = new CWeaponMgr();
+			Globals.ZombieMgr = new CZombieMgr();
+			Globals.MusicMgr = new CMusic();
+		}
+
+		// Opens the game window with a current OpenGL context, then sets up the game in state 1.
+		public void CreateGLWindow(string title, int width, int height)
+		{
+			m_Form = new Form();
+			m_Form.Text = title;
+			m_Form.ClientSize = new Size(width, height);
+			if (GetFullscreen() == 1)
+			{
+				m_Form.FormBorderStyle = FormBorderStyle.None;
+				m_Form.WindowState = FormWindowState.Maximized;
+			}
+			m_Form.Show();
+			// With no window manager no activation arrives, so the shown window is active.
+			SetActive(1);
+
+			m_hWnd = m_Form.Handle;
+			m_hInstance = Marshal.GetHINSTANCE(typeof(CMain).Module);
+			m_hDC = NativeMethods.GetDC(m_hWnd);
+			NativeMethods.PIXELFORMATDESCRIPTOR pfd = new NativeMethods.PIXELFORMATDESCRIPTOR();
+			pfd.nSize = 40;
+			pfd.nVersion = 1;
+			pfd.dwFlags = NativeMethods.PFD_DRAW_TO_WINDOW | NativeMethods.PFD_SUPPORT_OPENGL | NativeMethods.PFD_DOUBLEBUFFER;
+			pfd.cColorBits = 24;
+			pfd.cDepthBits = 16;
+			NativeMethods.SetPixelFormat(m_hDC, NativeMethods.ChoosePixelFormat(m_hDC, ref pfd), ref pfd);
+			m_hRC = NativeMethods.wglCreateContext(m_hDC);
+			NativeMethods.wglMakeCurrent(m_hDC, m_hRC);
+
+			InitGL();
+			ResizeGLScene(m_Form.ClientSize.Width, m_Form.ClientSize.Height);
+			m_iGameState = 1;
+
+			m_Form.Resize += delegate { ResizeGLScene(m_Form.ClientSize.Width, m_Form.ClientSize.Height); };
+			m_Form.KeyDown += delegate(object sender, KeyEventArgs e) { SetKey((uint)e.KeyValue, 1); };
+			m_Form.KeyUp += delegate(object sender, KeyEventArgs e) { SetKey((uint)e.KeyValue, 0); };
+			m_Form.Activated += delegate { SetActive(1); };
+			m_Form.Deactivate += delegate { SetActive(0); };
+			// Closing the window only ends the loop; KillGLWindow closes it after the shutdown.
+			m_Form.FormClosing += delegate(object sender, FormClosingEventArgs e)
+			{
+				e.Cancel = !m_bClosing;
+				m_bClosing = true;
+			};
+		}
+
+		// Pumps the window's events and, while active, reads the input and shows one frame; false
+		// once Escape or closing the window ends the game.
+		public bool Frame()
+		{
+			Application.DoEvents();
+			if (GetActive() == 1)
+			{
+				Globals.Input.Update();
+				DrawGLScene();
+				NativeMethods.SwapBuffers(GetHDC());
+				CalculateFrameRate();
+				m_Form.Text = "EDR - " + m_iFps + " fps";
+			}
+			return GetKey(27) == 0 && !m_bClosing;
+		}
+
+		public void KillGLWindow()
+		{
+			Shutdown();
+			NativeMethods.wglMakeCurrent(IntPtr.Zero, IntPtr.Zero);
+			NativeMethods.wglDeleteContext(m_hRC);
+			NativeMethods.ReleaseDC(m_hWnd, m_hDC);
+			m_bClosing = true;
+			m_Form.Close();
+		}
 
 		// Releases every subsystem.
 		public void Shutdown()
@@ -34,8 +141,11 @@ namespace EDR
 				Globals.TextureMgr.Shutdown();
 				Globals.TextureMgr = null;
 			}
-			// Input has no Shutdown call here and is only dropped.
-			Globals.Input = null;
+			if (Globals.Input != null)
+			{
+				Globals.Input.Release();
+				Globals.Input = null;
+			}
 			if (Globals.Hud != null)
 			{
 				Globals.Hud.Shutdown();
@@ -169,6 +279,17 @@ namespace EDR
 			{
 			}
 			return 1;
+		}
+
+		// The game scene: the map's floor seen from above its near edge, fading away from the view.
+		private void RenderGame()
+		{
+			NativeMethods.glTranslatef(-1.5f, -1f, -9f);
+			NativeMethods.glRotatef(90f, 1f, 0f, 0f);
+			NativeMethods.glEnable(NativeMethods.GL_BLEND);
+			NativeMethods.glBlendFunc(NativeMethods.GL_SRC_ALPHA, NativeMethods.GL_ONE_MINUS_SRC_ALPHA);
+			Globals.MapMgr.DrawFadedQuad(3f, 6f, 1f, 1f, 0f, 0f);
+			NativeMethods.glDisable(NativeMethods.GL_BLEND);
 		}
 
 		public void CalculateFrameRate()

@@ -6,6 +6,14 @@ namespace EDR
 		{
 		}
 
+		public void Initialize()
+		{
+		}
+
+		public void Prepare()
+		{
+		}
+
 		public void Shutdown()
 		{
 		}

@@ -6,6 +6,10 @@ namespace EDR
 		{
 		}
 
+		public void Initialize()
+		{
+		}
+
 		public void Shutdown()
 		{
 		}
@@ -17,6 +21,10 @@ namespace EDR
 		{
 		}
 
+		public void Initialize()
+		{
+		}
+
 		public void Shutdown()
 		{
 		}
@@ -24,6 +32,10 @@ namespace EDR
 
 	public partial class CWeaponMgr
 	{
+		public void Initialize()
+		{
+		}
+
 		public void Shutdown()
 		{
 		}
@@ -32,6 +44,21 @@ namespace EDR
 	public partial class CZombieMgr
 	{
 		public CZombieMgr()
+		{
+		}
+
+		public void Initialize()
+		{
+		}
+
+		public void Shutdown()
+		{
+		}
+	}
+
+	public partial class CMusic
+	{
+		public void Initialize()
 		{
 		}
 

@@ -1,3 +1,4 @@
+using System;
 using System.Runtime.InteropServices;
 using System.Security;
 
@@ -30,6 +31,111 @@ namespace EDR
 		public const uint GL_DEPTH_BUFFER_BIT = 0x00000100;
 		public const uint GL_COLOR_BUFFER_BIT = 0x00004000;
 		public const uint GL_LIST_BIT = 0x00020000;
+		public const uint GL_SRC_ALPHA = 0x0302;
+		public const uint GL_ONE_MINUS_SRC_ALPHA = 0x0303;
+		public const uint GL_BLEND = 0x0BE2;
+		public const uint GL_TEXTURE_2D = 0x0DE1;
+		public const uint GL_RGBA = 0x1908;
+		public const uint GL_LINEAR = 0x2601;
+		public const uint GL_TEXTURE_MAG_FILTER = 0x2800;
+		public const uint GL_TEXTURE_MIN_FILTER = 0x2801;
+		public const uint GL_BGRA_EXT = 0x80E1;
+
+		public const uint PFD_DOUBLEBUFFER = 0x01;
+		public const uint PFD_DRAW_TO_WINDOW = 0x04;
+		public const uint PFD_SUPPORT_OPENGL = 0x20;
+		public const int FW_BOLD = 700;
+		public const uint FIXED_PITCH = 0x01;
+		public const uint FF_MODERN = 0x30;
+
+		/// <summary>
+		/// The 40-byte Windows pixel format record, with only the fields that are set named.
+		/// </summary>
+		[StructLayout(LayoutKind.Explicit, Size = 40)]
+		public struct PIXELFORMATDESCRIPTOR
+		{
+			[FieldOffset(0)] public ushort nSize;
+			[FieldOffset(2)] public ushort nVersion;
+			[FieldOffset(4)] public uint dwFlags;
+			[FieldOffset(8)] public byte iPixelType;
+			[FieldOffset(9)] public byte cColorBits;
+			[FieldOffset(23)] public byte cDepthBits;
+		}
+
+		[DllImport("user32.dll")]
+		public static extern IntPtr GetDC(IntPtr hWnd);
+
+		[DllImport("user32.dll")]
+		public static extern int ReleaseDC(IntPtr hWnd, IntPtr hDC);
+
+		[DllImport("gdi32.dll")]
+		public static extern int ChoosePixelFormat(IntPtr hDC, ref PIXELFORMATDESCRIPTOR pfd);
+
+		[DllImport("gdi32.dll")]
+		public static extern int SetPixelFormat(IntPtr hDC, int format, ref PIXELFORMATDESCRIPTOR pfd);
+
+		[DllImport("gdi32.dll")]
+		public static extern int SwapBuffers(IntPtr hDC);
+
+		[DllImport("gdi32.dll")]
+		public static extern IntPtr CreateFont(int height, int width, int escapement, int orientation, int weight, uint italic, uint underline, uint strikeOut, uint charSet, uint outPrecision, uint clipPrecision, uint quality, uint pitchAndFamily, string face);
+
+		[DllImport("gdi32.dll")]
+		public static extern IntPtr SelectObject(IntPtr hDC, IntPtr hObject);
+
+		[DllImport("gdi32.dll")]
+		public static extern int DeleteObject(IntPtr hObject);
+
+		[DllImport("opengl32.dll")]
+		public static extern IntPtr wglCreateContext(IntPtr hDC);
+
+		[DllImport("opengl32.dll")]
+		public static extern int wglMakeCurrent(IntPtr hDC, IntPtr hRC);
+
+		[DllImport("opengl32.dll")]
+		public static extern int wglDeleteContext(IntPtr hRC);
+
+		[DllImport("opengl32.dll")]
+		public static extern IntPtr wglGetCurrentDC();
+
+		[DllImport("opengl32.dll")]
+		public static extern int wglUseFontBitmaps(IntPtr hDC, uint first, uint count, uint listBase);
+
+		[DllImport("opengl32.dll")]
+		public static extern uint glGenLists(int range);
+
+		[DllImport("opengl32.dll")]
+		public static extern void glRasterPos2f(float x, float y);
+
+		[DllImport("opengl32.dll")]
+		public static extern void glDisable(uint cap);
+
+		[DllImport("opengl32.dll")]
+		public static extern void glPushMatrix();
+
+		[DllImport("opengl32.dll")]
+		public static extern void glPopMatrix();
+
+		[DllImport("opengl32.dll")]
+		public static extern void glTranslatef(float x, float y, float z);
+
+		[DllImport("opengl32.dll")]
+		public static extern void glRotatef(float angle, float x, float y, float z);
+
+		[DllImport("opengl32.dll")]
+		public static extern void glBlendFunc(uint sfactor, uint dfactor);
+
+		[DllImport("opengl32.dll")]
+		public static extern void glGenTextures(int n, out uint texture);
+
+		[DllImport("opengl32.dll")]
+		public static extern void glBindTexture(uint target, uint texture);
+
+		[DllImport("opengl32.dll")]
+		public static extern void glTexParameteri(uint target, uint pname, int param);
+
+		[DllImport("opengl32.dll")]
+		public static extern void glTexImage2D(uint target, int level, int internalFormat, int width, int height, int border, uint format, uint type, IntPtr pixels);
 
 		[DllImport("opengl32.dll")]
 		public static extern void glDeleteLists(uint list, int range);
