@@ -20,7 +20,7 @@ namespace EDR.Tests
 			CMain.CreateManagers();
 			m_Game.CreateGLWindow("EDR", 800, 600);
 			m_Window = Application.OpenForms[0];
-			Send("windowfocus --sync");
+			Send("windowfocus --sync {0}");
 		}
 
 		public void Dispose()
@@ -36,7 +36,7 @@ namespace EDR.Tests
 		{
 			foreach (string command in commands.Split(';'))
 			{
-				Process.Start("xdotool", command.Replace("--sync", "--sync " + m_Window.Handle).Replace("--window", "--window " + m_Window.Handle)).WaitForExit();
+				Process.Start("xdotool", string.Format(command, m_Window.Handle)).WaitForExit();
 			}
 			for (int i = 0; i < 5; i++)
 			{
@@ -114,9 +114,9 @@ namespace EDR.Tests
 		[Fact]
 		public void MouseGivesMovementButtonsWheelAndPositionInHudUnits()
 		{
-			Send("mousemove --window 100 60");
+			Send("mousemove --window {0} 100 60");
 			Globals.Input.Update();
-			Send("mousemove --window 400 300;mousedown 3;click 5");
+			Send("mousemove --window {0} 400 300;mousedown 3;click 5");
 			Globals.Input.Update();
 			float dx, dy;
 			Globals.Mouse.GetMovement(out dx, out dy);
@@ -143,8 +143,6 @@ namespace EDR.Tests
 			Assert.False(Globals.Input.IsMouseButtonDown(0) || Globals.Input.IsMouseButtonUp(0));
 			Assert.False(Globals.Input.IsKeyDown((sbyte)Keys.A) || Globals.Input.IsKeyUp((sbyte)Keys.A));
 
-			Send("keydown a;keyup a");
-			keyboard.Update();
 			Send("keydown a");
 			keyboard.Update();
 			Assert.False(keyboard.IsKeyDown((byte)Keys.A));
@@ -165,7 +163,7 @@ namespace EDR.Tests
 		[Fact]
 		public void HudDrawLeavesTheWeaponSlotsAndTheCursor()
 		{
-			Send("mousemove --window 400 300");
+			Send("mousemove --window {0} 400 300");
 			Globals.Input.Update();
 			GL.glClear(0x4000);
 			Globals.Hud.Draw();
@@ -205,6 +203,8 @@ namespace EDR.Tests
 		[Fact]
 		public void GameStateDrawsTheFloorFadingAwayFromTheView()
 		{
+			// The second frame shows that the HUD gave the scene its projection back.
+			m_Game.DrawGLScene();
 			m_Game.DrawGLScene();
 			int[] near = Pixel(400, 60);
 			int[] far = Pixel(400, 200);
