@@ -20,12 +20,32 @@ static XVisualInfo *VisualOf(void *hDC)
 	return XGetVisualInfo(s_pDisplay, VisualIDMask, &wanted, &count);
 }
 
+/* Mono makes a form's client window as large as the whole form, border included, and the parent
+   window clips it to the client area: the window is fitted to its parent, so that the drawable is
+   the client area, as a Windows DC is. */
+static void FitToParent(Window window)
+{
+	Window root, parent, *children;
+	unsigned int count;
+	XWindowAttributes own, outer;
+	XQueryTree(s_pDisplay, window, &root, &parent, &children, &count);
+	XFree(children);
+	XGetWindowAttributes(s_pDisplay, window, &own);
+	XGetWindowAttributes(s_pDisplay, parent, &outer);
+	if (own.width != outer.width || own.height != outer.height)
+	{
+		XResizeWindow(s_pDisplay, window, outer.width, outer.height);
+		XSync(s_pDisplay, False);
+	}
+}
+
 void *GetDC(void *hWnd)
 {
 	if (s_pDisplay == NULL)
 	{
 		s_pDisplay = XOpenDisplay(NULL);
 	}
+	FitToParent((Window)hWnd);
 	return hWnd;
 }
 
@@ -77,6 +97,7 @@ void *wglGetCurrentDC(void)
 
 int SwapBuffers(void *hDC)
 {
+	FitToParent((Window)hDC);
 	glXSwapBuffers(s_pDisplay, (GLXDrawable)hDC);
 	return 1;
 }
