@@ -142,10 +142,11 @@ int wglUseFontBitmaps(void *hDC, unsigned int first, unsigned int count, unsigne
 	XFontStruct *font = s_pSelected;
 	unsigned int c;
 	glXUseXFont(font->fid, (int)first, (int)count, (int)listBase);
-	for (c = first; font->per_char != NULL && c < first + count && c <= font->max_char_or_byte2; c++)
+	for (c = first > font->min_char_or_byte2 ? first : font->min_char_or_byte2;
+		font->per_char != NULL && c < first + count && c <= font->max_char_or_byte2; c++)
 	{
 		XCharStruct *glyph = &font->per_char[c - font->min_char_or_byte2];
-		if (c >= font->min_char_or_byte2 && glyph->lbearing == glyph->rbearing)
+		if (glyph->lbearing == glyph->rbearing)
 		{
 			glNewList(listBase + c - first, GL_COMPILE);
 			glBitmap(1, 1, 0, 0, glyph->width, 0, &blank);
