@@ -110,7 +110,7 @@ namespace EDR
 				CalculateFrameRate();
 				m_Form.Text = "EDR - " + m_iFps + " fps";
 			}
-			return GetKey(27) == 0 && !m_bClosing;
+			return GetKey((uint)Keys.Escape) == 0 && !m_bClosing;
 		}
 
 		public void KillGLWindow()
