@@ -216,7 +216,7 @@ namespace EDR
 			NativeMethods.glLoadIdentity();
 			// Example: 800x600 gives an aspect of about 1.333; the near plane at 0.1 and far plane
 			// at 1000 bound what is drawn.
-			NativeMethods.gluPerspective(45.0, (float)width / (float)height, 0.1f, 1000.0);
+			NativeMethods.gluPerspective(45.0, (float)width / height, 0.1f, 1000.0);
 			NativeMethods.glMatrixMode(NativeMethods.GL_MODELVIEW);
 			NativeMethods.glLoadIdentity();
 		}
@@ -294,7 +294,7 @@ namespace EDR
 
 		public void CalculateFrameRate()
 		{
-			m_iFrameCount = m_iFrameCount + 1;
+			m_iFrameCount++;
 			float fCurrentTime = NativeMethods.GetTickCount() * 0.001f;
 			// Once more than a second has passed, the frames counted so far become the FPS figure
 			// and the count restarts.
